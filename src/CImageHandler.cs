@@ -1,0 +1,100 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using OpenCvSharp;
+
+namespace BildVerarbeitung
+{
+    class CImageHandler
+    {
+        // private member 
+        private string[] m_strAllImagesInDir;
+
+        /// <summary>
+        /// I create a list of iplimages from a 640*480 pixel images folder
+        /// </summary>
+        /// <param name="_strDir"> the string containing a folder of 640*480 pixel images</param>
+        /// <returns>a list of iplimages</returns>
+        public List<IplImage> getImagesFromDir(string _strDir)
+        {
+            List<IplImage> listOfIplImages = new List<IplImage>();
+
+            m_strAllImagesInDir = Directory.GetFiles(_strDir);
+            
+            for (int i = 0; i < m_strAllImagesInDir.Length; i++)
+            {
+                IplImage imageDummy = new IplImage(m_strAllImagesInDir.ElementAt(i));
+                listOfIplImages.Add(imageDummy);
+            }
+
+            return listOfIplImages;
+        }
+
+        /// <summary>
+        /// I cut the ROI out of the 640*480 pixel big image. Everything else is not needed. 
+        /// I also choose 15 randomly taken parts of the big images. The more images 
+        /// you have in your .bmp-folder the more diversification there is.
+        /// 15 blocks * every folder with 800 .bmp-images => 12.000 blocks in your folder for learning
+        /// Like this I can easily and quickly create test/learning data
+        /// </summary>
+        /// <param name="_listOfBigImages">a list of 640*480 pixel images</param>
+        /// <param name="_strDestDir">the directory to which you want to save the images</param>
+        public void cutROIAndSafeToFolder(List<IplImage> _listOfBigImages, string _strDestDir)
+        {
+            // CvRNG is a pesudorandom number-generator by OpenCvSharp
+            CvRNG rnd = new CvRNG();
+
+            // every image
+            for (int i = 0; i < (_listOfBigImages.Count); i++)
+            {
+                IplImage currentImage = new IplImage();
+                currentImage = _listOfBigImages.ElementAt(i);
+
+                // y = 161 , x = 640 + 0, because there must be a pedestrian in there
+                CvRect rectROI = new CvRect(0, 161, 640, 160);
+                currentImage = currentImage.GetSubImage(rectROI);
+                
+                // trying to take 15 different slices from every image, chosen at random
+                for (int j = 0; j < 15; j++)
+                {
+                    uint iXRanDum = rnd.RandInt(0, 621); // the random value should not be too high
+                    uint iYRanDum = rnd.RandInt(0, 124);
+
+                    int iXRanDumAsInt = (int)iXRanDum;
+                    int iYRanDumAsInt = (int)iYRanDum;
+
+                    CvRect rectROI2 = new CvRect(iXRanDumAsInt, iYRanDumAsInt, 18, 36);
+                    IplImage img = currentImage.GetSubImage(rectROI2);
+
+                    // building strings for saving process.
+                    // example: img_000_x-163_y-68.bmp -- means: image 000 , part of the big image with the point (163|68) on the top left corner
+                    string strPicureEverythingWithWholePath = m_strAllImagesInDir.ElementAt(i);
+                    string strDestDir = _strDestDir + "/";
+                    string strSubString = strPicureEverythingWithWholePath.Remove(strPicureEverythingWithWholePath.Length - 4);
+                    string str000 = strSubString.Remove(0, strSubString.Length - 8) + "_";
+                    string strXY = "x-" + iXRanDum.ToString() + "_y-" + iYRanDum.ToString();
+                    string strTarget = strDestDir + str000 + strXY + ".bmp";
+
+                    Cv.SaveImage(strTarget, img);
+                }
+            }
+        }
+        public void saveListByteToIplImage(string _strDir, byte[] _byteArrayOfGrayValues, int _iWidth, int _iHeight)
+        {
+            // creating an IplImage easily
+            IplImage imgFromByteList = new IplImage(_iWidth, _iHeight, Cv.IplDepth(8), 1);
+
+            for (int i = 0; i < _iHeight; i++)
+            {
+                for (int j = 0; j < _iWidth; j++)
+                {
+                    // using a multi dimensional array element at... 
+                    imgFromByteList[i, j] = _byteArrayOfGrayValues.ElementAt(i * _iWidth + j);
+                }
+            }
+
+            Cv.SaveImage(_strDir, imgFromByteList);
+        }
+    }
+}
