@@ -76,7 +76,7 @@ namespace BildVerarbeitung
                 // if the deviations are the same
                 if (iDeviationPedPos == iDeviationPedNeg)
                 {
-                    dMVElectricBoogaloo = Math.Abs(iDeviationPedPos - iDeviationPedNeg) / 2;
+                    dMVElectricBoogaloo = Math.Abs(iMeanPedPos - iMeanPedNeg) / 2;
 
                     if (iMeanPedPos > iMeanPedNeg)
                     { dMVElectricBoogaloo = iMeanPedPos - dMVElectricBoogaloo; }

@@ -140,7 +140,8 @@ namespace BildVerarbeitung.Tests
 
             Assert.Equal(256, listPixels.Count);
             Assert.Equal(256, listPixels.Distinct().Count());
-            Assert.All(listPixels, s => Assert.Matches(@"^Pixel_x(\d|1[0-7])_y(\d|[12]\d|3[0-5])$", s));
+            // all in the columns where the classes lie far apart
+            Assert.All(listPixels, s => Assert.Matches(@"^Pixel_x([5-9]|1[0-2])_y(\d|[12]\d|3[0-5])$", s));
         }
 
         [Fact]
