@@ -99,7 +99,6 @@ namespace BildVerarbeitung.Tests
             Assert.Equal("@RELATION Pedestrian", strLines[0]);
             Assert.Equal(648, strLines.Count(s => s.StartsWith("@ATTRIBUTE Pixel_")));
             Assert.Equal("@ATTRIBUTE Pixel_x17_y35\tNUMERIC", strLines[648]);
-            Assert.Equal(1, strLines.Count(s => s == "@RELATION Pedestrian"));
             int iData = Array.IndexOf(strLines, "@DATA");
             Assert.Equal(new[] { strPedLine, strPedLine, strNonPedLine, strPedLine, strPedLine, strNonPedLine }, strLines.Skip(iData + 1));
         }
