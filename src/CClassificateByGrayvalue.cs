@@ -29,7 +29,7 @@ namespace BildVerarbeitung
 
             return listMeanvectorOfIntValues;
         }
-        public List<int> getVariance(List<int> _listOfMeanValuesAsInts, List<List<int>> _listOfAllFeatureVectorsAsInts)
+        public List<int> getStandardDeviations(List<int> _listOfMeanValuesAsInts, List<List<int>> _listOfAllFeatureVectorsAsInts)
         {
             List<int> listOfStandardDeviationsAsInt = new List<int>();
             int iCounter = _listOfAllFeatureVectorsAsInts.Count();
@@ -57,7 +57,7 @@ namespace BildVerarbeitung
                                              List<int> _listOfStandardDeviationsAsInts_PedPos,
                                              List<int> _listOfStandardDeviationsAsInts_PedNeg)
         {
-            List<double> listOfIntersectionsAsInt = new List<double>();
+            List<double> listOfIntersections = new List<double>();
             int iCount = _listOfMeansAsInts_PedNeg.Count();
 
             // run all over the pixels
@@ -68,29 +68,29 @@ namespace BildVerarbeitung
                 int iDeviationPedPos = _listOfStandardDeviationsAsInts_PedPos.ElementAt(i);
                 int iDeviationPedNeg = _listOfStandardDeviationsAsInts_PedNeg.ElementAt(i);
 
-                if (iMeanPedPos == iMeanPedNeg) { listOfIntersectionsAsInt.Add(1); continue;}
+                if (iMeanPedPos == iMeanPedNeg) { listOfIntersections.Add(1); continue;}
 
-                double dMVElectricBoogaloo = -1;
-                double dAsYetUnknownX = -1;
+                double dMiddleOfMeans = -1;
+                double dIntersection = -1;
 
                 // if the deviations are the same
                 if (iDeviationPedPos == iDeviationPedNeg)
                 {
-                    dMVElectricBoogaloo = Math.Abs(iMeanPedPos - iMeanPedNeg) / 2;
+                    dMiddleOfMeans = Math.Abs(iMeanPedPos - iMeanPedNeg) / 2;
 
                     if (iMeanPedPos > iMeanPedNeg)
-                    { dMVElectricBoogaloo = iMeanPedPos - dMVElectricBoogaloo; }
+                    { dMiddleOfMeans = iMeanPedPos - dMiddleOfMeans; }
                     else if (iMeanPedPos < iMeanPedNeg)
-                    { dMVElectricBoogaloo = iMeanPedPos + dMVElectricBoogaloo; }
+                    { dMiddleOfMeans = iMeanPedPos + dMiddleOfMeans; }
 
-                    dAsYetUnknownX = 1 / (iDeviationPedPos * Math.Sqrt(Math.PI * 2)) *
-                                         Math.Exp(-(Math.Pow(dMVElectricBoogaloo - iMeanPedPos, 2)) / (2 * Math.Pow(iDeviationPedPos, 2)));
+                    dIntersection = 1 / (iDeviationPedPos * Math.Sqrt(Math.PI * 2)) *
+                                         Math.Exp(-(Math.Pow(dMiddleOfMeans - iMeanPedPos, 2)) / (2 * Math.Pow(iDeviationPedPos, 2)));
                 }
                 // if not
                 else
                 {
                     // this needs some calculation => see documentation.pdf at page 18 (german)
-                    double dRatio = (double)iDeviationPedNeg / (double)iDeviationPedPos;
+                    double dRatio = (double)iDeviationPedNeg / iDeviationPedPos;
                     double dLn = Math.Log(dRatio);
                     double dUpper = 2 * (iMeanPedNeg * Math.Pow(iDeviationPedPos, 2) -
                                              iMeanPedPos * Math.Pow(iDeviationPedNeg, 2));
@@ -125,17 +125,17 @@ namespace BildVerarbeitung
                         Math.Exp(-(Math.Pow(dX2 - iMeanPedPos, 2)) / (2 * Math.Pow(iDeviationPedPos, 2)));
                     }
 
-                    double dBigThanZero = -1;
+                    double dNotCalculated = -1;
 
                     // if dummy value is... then take it! you thought you could take both?! XD
-                    if (dDummy1 > dBigThanZero && dDummy1 > dDummy2) { dAsYetUnknownX = dDummy1; }
-                    if (dDummy2 > dBigThanZero && dDummy1 < dDummy2) { dAsYetUnknownX = dDummy2; }
+                    if (dDummy1 > dNotCalculated && dDummy1 > dDummy2) { dIntersection = dDummy1; }
+                    if (dDummy2 > dNotCalculated && dDummy1 < dDummy2) { dIntersection = dDummy2; }
                 }
 
-                listOfIntersectionsAsInt.Add(dAsYetUnknownX);
+                listOfIntersections.Add(dIntersection);
             }
 
-            return listOfIntersectionsAsInt;
+            return listOfIntersections;
         }
     }
 }

@@ -46,7 +46,7 @@ namespace BildVerarbeitung
                 {
                     List<List<int>> listVectors = featureVector.getFeatureVectorGrayValues(imageHandler.getImagesFromDir(args[i + 1]));
                     listMeans[i] = classificate.getMeanVectorAsListOfInts(converter.listInt2ListString(listVectors));
-                    listDeviations[i] = classificate.getVariance(listMeans[i], listVectors);
+                    listDeviations[i] = classificate.getStandardDeviations(listMeans[i], listVectors);
                 }
 
                 List<double> listIntersections = classificate.getIntersections(listMeans[0], listMeans[1], listDeviations[0], listDeviations[1]);
