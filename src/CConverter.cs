@@ -23,9 +23,8 @@ namespace BildVerarbeitung
                 for (int k = 0; k < _listlistOfInts.ElementAt(i).Count; k++)
                 {
                     // converting the int variable to a string variable
-                    string strDummy = _listlistOfInts.ElementAt(i).ElementAt(k).ToString();
                     // adding the converted variable to the list of strings
-                    listofstr.Add(strDummy); 
+                    listofstr.Add(_listlistOfInts.ElementAt(i).ElementAt(k).ToString());
                 }
                 // add the new created list to the list I want to return
                 // this makes the whole structure work out
@@ -47,9 +46,7 @@ namespace BildVerarbeitung
             // converting every int to a byte
             for (int i = 0; i < _listOfInts.Count(); i++)
             {
-                byte byteDummy = (byte)_listOfInts.ElementAt(i);
-
-                listOfBytes.Add(byteDummy);
+                listOfBytes.Add((byte)_listOfInts.ElementAt(i));
             }
 
             return listOfBytes;
@@ -63,7 +60,7 @@ namespace BildVerarbeitung
         /// <returns>a list of int with the indices of the chosen elements in sorted order</returns>
         public List<int> listGetXElementsOfSortedList(List<double> _listToSort, ESortDirection _ESortDirection, int _iReturnSize)
         {
-            List<int> listReallyNeeded256Values = new List<int>();
+            List<int> listOfChosenIndices = new List<int>();
 
             // running through the whole sorting process as often as iReturnSize states
             for (int i = 0; i < _iReturnSize; i++)
@@ -111,10 +108,10 @@ namespace BildVerarbeitung
                     _listToSort[iIndAtOriginalList] = -1; // secures not to take the same element twice
                 }
 
-                listReallyNeeded256Values.Add(iIndAtOriginalList); // add the element to our soon returned list
+                listOfChosenIndices.Add(iIndAtOriginalList); // add the element to our soon returned list
             }
 
-            return listReallyNeeded256Values;
+            return listOfChosenIndices;
         }
     }
 }
