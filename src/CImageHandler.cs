@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using OpenCvSharp;
 
 namespace BildVerarbeitung
@@ -24,8 +23,7 @@ namespace BildVerarbeitung
             
             for (int i = 0; i < m_strAllImagesInDir.Length; i++)
             {
-                IplImage imageDummy = new IplImage(m_strAllImagesInDir.ElementAt(i));
-                listOfIplImages.Add(imageDummy);
+                listOfIplImages.Add(new IplImage(m_strAllImagesInDir.ElementAt(i)));
             }
 
             return listOfIplImages;
@@ -48,8 +46,7 @@ namespace BildVerarbeitung
             // every image
             for (int i = 0; i < (_listOfBigImages.Count); i++)
             {
-                IplImage currentImage = new IplImage();
-                currentImage = _listOfBigImages.ElementAt(i);
+                IplImage currentImage = _listOfBigImages.ElementAt(i);
 
                 // y = 161 , x = 640 + 0, because there must be a pedestrian in there
                 CvRect rectROI = new CvRect(0, 161, 640, 160);
@@ -58,23 +55,20 @@ namespace BildVerarbeitung
                 // trying to take 15 different slices from every image, chosen at random
                 for (int j = 0; j < 15; j++)
                 {
-                    uint iXRanDum = rnd.RandInt(0, 621); // the random value should not be too high
-                    uint iYRanDum = rnd.RandInt(0, 124);
+                    uint iXRandom = rnd.RandInt(0, 621); // the random value should not be too high
+                    uint iYRandom = rnd.RandInt(0, 124);
 
-                    int iXRanDumAsInt = (int)iXRanDum;
-                    int iYRanDumAsInt = (int)iYRanDum;
-
-                    CvRect rectROI2 = new CvRect(iXRanDumAsInt, iYRanDumAsInt, 18, 36);
+                    CvRect rectROI2 = new CvRect((int)iXRandom, (int)iYRandom, 18, 36);
                     IplImage img = currentImage.GetSubImage(rectROI2);
 
                     // building strings for saving process.
                     // example: img_000_x-163_y-68.bmp -- means: image 000 , part of the big image with the point (163|68) on the top left corner
-                    string strPicureEverythingWithWholePath = m_strAllImagesInDir.ElementAt(i);
+                    string strPictureWithWholePath = m_strAllImagesInDir.ElementAt(i);
                     string strDestDir = _strDestDir + "/";
-                    string strSubString = strPicureEverythingWithWholePath.Remove(strPicureEverythingWithWholePath.Length - 4);
-                    string str000 = strSubString.Remove(0, strSubString.Length - 8) + "_";
-                    string strXY = "x-" + iXRanDum.ToString() + "_y-" + iYRanDum.ToString();
-                    string strTarget = strDestDir + str000 + strXY + ".bmp";
+                    string strPictureWithoutExtension = strPictureWithWholePath.Remove(strPictureWithWholePath.Length - 4);
+                    string strPictureName = strPictureWithoutExtension.Remove(0, strPictureWithoutExtension.Length - 8) + "_";
+                    string strXY = "x-" + iXRandom.ToString() + "_y-" + iYRandom.ToString();
+                    string strTarget = strDestDir + strPictureName + strXY + ".bmp";
 
                     Cv.SaveImage(strTarget, img);
                 }

@@ -11,7 +11,7 @@ namespace OpenCvSharp
     {
         internal Image<L8> m_image;
 
-        public IplImage()
+        private IplImage()
         {
         }
 
